@@ -82,3 +82,51 @@ public partial class AchievementListOverlay : OverlayBase
     }
 
 }
+
+public partial class AchievementListOverlay
+{
+    /// <summary>
+    /// One item an achievement of the master data, filled when the overlay starts.
+    /// </summary>
+    public System.Collections.Generic.List<Hash> achievements = new System.Collections.Generic.List<Hash>();
+
+    public void Start()
+    {
+        achievements.AddRange(new AchievementGenerator(this));
+    }
+
+    /// <summary>
+    /// The achievement's row of the master data, or null when that is not a Hash.
+    /// </summary>
+    public Hash achievement_for(string key)
+    {
+        return GameEnv.masterAchievement[key] as Hash;
+    }
+
+    internal sealed partial class AchievementGenerator
+    {
+        private AchievementListOverlay overlay;
+
+        public AchievementGenerator(AchievementListOverlay overlay)
+        {
+            this.overlay = overlay;
+        }
+
+        public override System.Collections.Generic.IEnumerator<Hash> GetEnumerator()
+        {
+            return new Enumerator(overlay);
+        }
+
+        internal partial class Enumerator
+        {
+            private AchievementListOverlay owner;
+            private IEnumerator keys;
+            private Hash current;
+
+            object IEnumerator.Current
+            {
+                get { return CurrentAchievement; }
+            }
+        }
+    }
+}

@@ -151,3 +151,71 @@ public partial class CollectPieceController : PieceController
         }
     }
 }
+
+public partial class CollectPieceController
+{
+    /// <summary>
+    /// The pieces that a collect is made of.
+    /// </summary>
+    [System.Serializable]
+    public class PieceSelection
+    {
+        public IEnumerable Pieces;
+    }
+
+    public IEnumerable<int> ZipCounts(PieceSelection selection)
+    {
+        return new ZipCountGenerator(selection);
+    }
+
+    public IEnumerable<Unit> PlayerUnits()
+    {
+        return new PlayerUnitGenerator();
+    }
+
+    internal sealed partial class ZipCountGenerator
+    {
+        private PieceSelection selection;
+
+        public ZipCountGenerator(PieceSelection selection)
+        {
+            this.selection = selection;
+        }
+
+        public override IEnumerator<int> GetEnumerator()
+        {
+            return new Enumerator(selection);
+        }
+
+        internal partial class Enumerator
+        {
+            private PieceSelection selection;
+            private IEnumerator pieces;
+            private int current;
+
+            object IEnumerator.Current
+            {
+                get { return CurrentZipCount; }
+            }
+        }
+    }
+
+    internal sealed partial class PlayerUnitGenerator
+    {
+        public override IEnumerator<Unit> GetEnumerator()
+        {
+            return new Enumerator();
+        }
+
+        internal partial class Enumerator
+        {
+            private IEnumerator<Unit> units;
+            private Unit current;
+
+            object IEnumerator.Current
+            {
+                get { return CurrentPlayerUnit; }
+            }
+        }
+    }
+}

@@ -84,3 +84,48 @@ public partial class GameParam
         }
     }
 }
+
+public partial class GameParam
+{
+    /// <summary>
+    /// The units to search and the name to find among them.
+    /// </summary>
+    [System.Serializable]
+    public class UnitNameFilter
+    {
+        public IEnumerable Units;
+        public string Name;
+    }
+
+    public System.Collections.Generic.IEnumerable<Unit> NamedUnits(UnitNameFilter filter)
+    {
+        return new NamedUnitGenerator(filter);
+    }
+
+    internal sealed partial class NamedUnitGenerator
+    {
+        private UnitNameFilter filter;
+
+        public NamedUnitGenerator(UnitNameFilter filter)
+        {
+            this.filter = filter;
+        }
+
+        public override System.Collections.Generic.IEnumerator<Unit> GetEnumerator()
+        {
+            return new Enumerator(filter);
+        }
+
+        internal partial class Enumerator
+        {
+            private UnitNameFilter filter;
+            private IEnumerator units;
+            private Unit current;
+
+            object IEnumerator.Current
+            {
+                get { return CurrentUnit; }
+            }
+        }
+    }
+}

@@ -1755,8 +1755,8 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 		// Shifts x by half of a 640-wide board so puzzle x 320 becomes local x 0.
 		float x = p.x - 320;
 		// Maps puzzle space (origin top-left, y down, 640x1136) to this layer's local space
-		// (origin centred, y up); the constants collapse to y = p.y - 841, e.g. a piece at (280,
-		// 1096) lands at (-40, 255).
+		// (origin centred, y up); the constants collapse to y = 919 - p.y, e.g. a piece at (280,
+		// 1096) lands at (-40, -177).
 		float y = 568 - (540 - (1136 - p.y)) - 255 - 18 + 28;
 		return new Vector3(x, y);
 	}

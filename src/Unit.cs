@@ -146,3 +146,84 @@ public partial class Unit
         }
     }
 }
+
+public partial class Unit
+{
+    public string name;
+    public int atk;
+    public bool canUseSkill;
+    /// <summary>
+    /// Weapon and helm ids by slot; zero or less is an empty slot.
+    /// </summary>
+    public int[] weapons = new int[0];
+    public int[] helms = new int[0];
+
+    public UnitMaster master
+    {
+        get { return new UnitMaster(name); }
+    }
+
+    public System.Collections.Generic.IEnumerable<int> PositiveWeaponIds()
+    {
+        return new PositiveWeaponIdGenerator(this);
+    }
+
+    public System.Collections.Generic.IEnumerable<int> PositiveHelmIds()
+    {
+        return new PositiveHelmIdGenerator(this);
+    }
+
+    internal sealed partial class PositiveWeaponIdGenerator
+    {
+        private Unit unit;
+
+        public PositiveWeaponIdGenerator(Unit unit)
+        {
+            this.unit = unit;
+        }
+
+        public override System.Collections.Generic.IEnumerator<int> GetEnumerator()
+        {
+            return new Enumerator(unit);
+        }
+
+        internal partial class Enumerator
+        {
+            private Unit owner;
+            private IEnumerator weaponIds;
+            private int current;
+
+            object IEnumerator.Current
+            {
+                get { return CurrentWeaponId; }
+            }
+        }
+    }
+
+    internal sealed partial class PositiveHelmIdGenerator
+    {
+        private Unit unit;
+
+        public PositiveHelmIdGenerator(Unit unit)
+        {
+            this.unit = unit;
+        }
+
+        public override System.Collections.Generic.IEnumerator<int> GetEnumerator()
+        {
+            return new Enumerator(unit);
+        }
+
+        internal partial class Enumerator
+        {
+            private Unit owner;
+            private IEnumerator helmIds;
+            private int current;
+
+            object IEnumerator.Current
+            {
+                get { return CurrentHelmId; }
+            }
+        }
+    }
+}

@@ -77,3 +77,35 @@ public partial class UnitListOverlay : OverlayBase
         }
     }
 }
+
+public partial class UnitListOverlay
+{
+    /// <summary>
+    /// One master a unit of the master data, filled when the overlay starts.
+    /// </summary>
+    public System.Collections.Generic.List<UnitMaster> units = new System.Collections.Generic.List<UnitMaster>();
+
+    public void Start()
+    {
+        units.AddRange(new UnitGenerator());
+    }
+
+    internal sealed partial class UnitGenerator
+    {
+        public override System.Collections.Generic.IEnumerator<UnitMaster> GetEnumerator()
+        {
+            return new Enumerator();
+        }
+
+        internal partial class Enumerator
+        {
+            private IEnumerator keys;
+            private UnitMaster current;
+
+            object IEnumerator.Current
+            {
+                get { return CurrentItem; }
+            }
+        }
+    }
+}

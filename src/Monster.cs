@@ -1,0 +1,7 @@
+[System.Serializable]
+public class Monster
+{
+    public string name;
+    public string leaderBoardId;
+    public int totalTurn;
+}

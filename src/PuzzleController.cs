@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class PuzzleController : MonoBehaviour
+{
+    public bool canUseSkill = true;
+}
