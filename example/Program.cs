@@ -50,7 +50,8 @@ public static class Program
         Step("a sword stack and exp", 0.2f);
         Push(Event("MonsterDamage", "damage", 5000, "position", piece.piecePosition, "hp", 7000, "has_heal", true));
         Push(Event("MonsterHeal"));
-        Step("a monster damage, then a heal", 3f);
+        Step("a monster damage: the header takes it 0.8 s later", 1f);
+        Step("the heal, 1.8 s after the damage", 1f);
 
         Monster monster = new Monster { name = "cyclops", leaderBoardId = "STAGE_3_TURNS", totalTurn = 11 };
         Push(Event("MonsterDead", "monster", monster, "stage", 3, "result", Event(null, "item", "unit", "name", "hera")));

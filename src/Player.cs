@@ -1,6 +1,5 @@
 using Boo.Lang;
 
-[System.Serializable]
 public static class Player
 {
     public static int atk = 1;

@@ -35,6 +35,16 @@ public class OverlayTests : Scene
     }
 
     [Fact]
+    public void ADamagedMonsterBreaksApartOnlyAfterTheHit()
+    {
+        Push(Event("MonsterDamage", "damage", 10, "position", Vector3.zero, "hp", 0, "has_heal", false), Event("MonsterDead", "monster", monster, "stage", 3));
+        Assert.Empty(Effects("BrokenMonsterPiece"));
+
+        Run(1.8f);
+        Assert.NotEmpty(Effects("BrokenMonsterPiece"));
+    }
+
+    [Fact]
     public void ScoreIsNotReportedWhenSignedOut()
     {
         Social.localUser = new LocalUser();
