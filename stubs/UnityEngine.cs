@@ -61,11 +61,6 @@ namespace UnityEngine
             transform = AddComponent<Transform>();
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public bool activeInHierarchy
         {
             get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
@@ -318,11 +313,6 @@ namespace UnityEngine
             this.g = g;
             this.b = b;
             this.a = a;
-        }
-
-        public override string ToString()
-        {
-            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
         }
     }
 

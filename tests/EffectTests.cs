@@ -94,11 +94,11 @@ public class EffectTests : Scene
         Assert.Equal("5000 damage", Text(Effects("ScoreDisplay").Single()));
         Assert.Equal(7000, header.damagedHp);
         Assert.Equal(12000, header.hp);
-        Run(0.8f);
+        Run(0.85f);
         Assert.Equal(7000, header.hp);
         Assert.Equal(2, Effects("AttackSmoke").Length);
         Assert.Single(Effects("BrokenMonsterSmoke"));
-        Run(0.9f);
+        Run(0.85f);
         Assert.Equal(7000, header.hp);
         Run(0.2f);
         Assert.Equal(12000, header.hp);

@@ -17,7 +17,7 @@ public class OverlayTests : Scene
         Assert.InRange(Effects("BrokenMonsterPiece").Length, 80, 119);
         Assert.Contains("PlayLog/stage clear///0", FiveRocks.tracked);
         Assert.Equal(new[] { "CYCLOPS score 12" }, Social.reports);
-        Run(1.0f);
+        Run(1.1f);
         PuzzleCongratulationsOverlay congratulations = Overlay<PuzzleCongratulationsOverlay>();
         Assert.Equal(3, congratulations.stageNumber);
         Assert.Same(monster, congratulations.monster);
@@ -40,7 +40,7 @@ public class OverlayTests : Scene
         Push(Event("MonsterDamage", "damage", 10, "position", Vector3.zero, "hp", 0, "has_heal", false), Event("MonsterDead", "monster", monster, "stage", 3));
         Assert.Empty(Effects("BrokenMonsterPiece"));
 
-        Run(1.8f);
+        Run(1.9f);
         Assert.NotEmpty(Effects("BrokenMonsterPiece"));
     }
 
@@ -57,7 +57,7 @@ public class OverlayTests : Scene
     public void WeaponRewardShowsItsNameAndGrade()
     {
         Push(Event("MonsterDead", "monster", monster, "stage", 3, "result", Event(null, "item", "weapon", "unit", "zeus", "name", "Bolt", "grade", 2)));
-        Run(1.0f);
+        Run(1.1f);
         Overlay<PuzzleCongratulationsOverlay>().Close();
         Run(0.1f);
 

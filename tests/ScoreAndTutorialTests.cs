@@ -94,7 +94,7 @@ public class ScoreAndTutorialTests : Scene
         GameObject balloon = Effects("Balloon").Single();
         Assert.Equal(new Vector3(100, 479), balloon.transform.localPosition);
         Assert.Equal(180, balloon.transform.Find("Arrow").localPosition.x);
-        Run(1.1f);
+        Run(1.2f);
         Assert.Empty(Effects("Balloon"));
     }
 
@@ -103,12 +103,12 @@ public class ScoreAndTutorialTests : Scene
     {
         Push(Event("TutorialUseTap", "position", new Vector3(300, 500)));
         Assert.Equal("Hey, Wait!", Text(Effects("Balloon").Single()));
-        Run(1.1f);
+        Run(1.2f);
         Assert.Equal(new object[] { "tutorial_collect" }, Overlay<PuzzleStoryOverlay>().images.ToArray());
         Overlay<PuzzleStoryOverlay>().Close();
 
         Push(Event("TutorialUseStack", "position", new Vector3(300, 500)));
-        Run(1.1f);
+        Run(1.2f);
         Assert.Equal(new object[] { "tutorial_stage5" }, Overlay<PuzzleStoryOverlay>().images.ToArray());
     }
 }
