@@ -35,9 +35,8 @@ public class PieceParticle : MenuMonoBehaviour
         Vector3 a = from + (control - from) * t;
         Vector3 b = control + (to() - control) * t;
         transform.localPosition = a + (b - a) * (t * t);
-        if (t >= 1 && enabled)
+        if (t >= 1)
         {
-            enabled = false;
             Destroy(gameObject);
         }
     }

@@ -86,7 +86,6 @@ public abstract class UITweener : MonoBehaviour
         OnUpdate(ease == null ? t : ease(t));
         if (t >= 1)
         {
-            enabled = false;
             Destroy(this);
             EventDelegate.Execute(onFinished);
         }
