@@ -125,7 +125,7 @@ public static class Program
     }
 
     /// <summary>
-    /// One line an object, or a kind of childless object with its count.
+    /// Prints one line for each object, or for each kind of childless object with its count.
     /// </summary>
     private static void Show(Transform t, string indent)
     {

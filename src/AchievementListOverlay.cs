@@ -86,7 +86,7 @@ public partial class AchievementListOverlay : OverlayBase
 public partial class AchievementListOverlay
 {
     /// <summary>
-    /// One item an achievement of the master data, filled when the overlay starts.
+    /// The achievements of the master data, one item for each, filled when the overlay starts.
     /// </summary>
     public System.Collections.Generic.List<Hash> achievements = new System.Collections.Generic.List<Hash>();
 

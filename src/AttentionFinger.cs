@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -22,7 +23,7 @@ public class AttentionFinger : MenuMonoBehaviour
     {
         elapsed += Time.deltaTime;
         float phase = elapsed % 1;
-        float dip = isPress ? Mathf.Clamp(phase * 5, 0, 1) : Mathf.Sin(phase * 3.14159f);
+        float dip = isPress ? Mathf.Clamp(phase * 5, 0, 1) : Mathf.Sin(phase * (float)Math.PI);
         transform.localPosition = home + new Vector3(0, -10 * dip);
     }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A fragment of a beaten monster, cut from that monster's picture: drops and fades away.
+/// A fragment of a beaten monster that drops and fades away, keeping the monster's name.
 /// </summary>
 [System.Serializable]
 public class BrokenMonsterPiece : MenuMonoBehaviour

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -28,7 +29,7 @@ public class BrokenPiece : MenuMonoBehaviour
     {
         transform.localPosition = origin;
         GetComponent<UIWidget>().color = randomColorOf((int)colorIndex);
-        float r = UnityEngine.Random.Range(0, 2 * 3.14159f);
+        float r = UnityEngine.Random.Range(0, (float)(2 * Math.PI));
         float d = UnityEngine.Random.Range(40f, 100f);
         TweenP(gameObject, 0.5f, origin.x + d * Mathf.Cos(r), origin.y + d * Mathf.Sin(r));
         AnimateAndThen(EaseInCubic(TweenA(gameObject, 0.5f, 0)), true, delegate() {

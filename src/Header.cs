@@ -29,6 +29,9 @@ public class Header : MenuMonoBehaviour
     {
         monster = @params["monster"] as Monster;
         hp = RuntimeServices.UnboxInt64(@params["hp"]);
+        // A new monster has no damage or heal pending.
+        damagedHp = hpBeforeDamage = hp;
+        damageWillHeal = false;
     }
 
     public void MonsterDamage()

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -9,7 +10,7 @@ public class Thunderbolt : MenuMonoBehaviour
     public void Initialize(Vector3 from, Vector3 to, float delay)
     {
         transform.localPosition = from;
-        transform.localRotation = Quaternion.Euler(0, 0, Mathf.Atan2(to.y - from.y, to.x - from.x) * 180 / 3.14159f);
+        transform.localRotation = Quaternion.Euler(0, 0, Mathf.Atan2(to.y - from.y, to.x - from.x) * 180 / (float)Math.PI);
         AnimateAndThen(EaseInCubic(Delay(TweenP(gameObject, 0.3f, to.x, to.y), delay)), true, delegate() {
             Destroy(gameObject);
         });

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// One cell a slot of Player.units, side by side.
+/// Shows one cell for each slot of Player.units, side by side.
 /// </summary>
 [System.Serializable]
 public class UnitLayer : MenuMonoBehaviour

@@ -81,7 +81,7 @@ public partial class UnitListOverlay : OverlayBase
 public partial class UnitListOverlay
 {
     /// <summary>
-    /// One master a unit of the master data, filled when the overlay starts.
+    /// The unit masters of the master data, one for each unit, filled when the overlay starts.
     /// </summary>
     public System.Collections.Generic.List<UnitMaster> units = new System.Collections.Generic.List<UnitMaster>();
 

@@ -21,6 +21,12 @@ public class EffectTests : Scene
 
         Assert.Equal(new Vector3(-40, -177), Effects("BrokenSmoke").Single().transform.localPosition);
         Assert.Equal(new Vector3(-40, -177), Effects("Explosion").Single().transform.localPosition);
+
+        Hash zipped = BrokePiece(1);
+        zipped["mode"] = "zip";
+        Push(zipped);
+        Assert.Equal(2, Effects("BrokenSmoke").Length);
+        Assert.Single(Effects("Explosion"));
     }
 
     [Fact]
@@ -105,12 +111,17 @@ public class EffectTests : Scene
     }
 
     [Fact]
-    public void TurnOverWithoutDamageHealsAtOnce()
+    public void TurnOverOnANewMonsterKeepsItsHp()
     {
-        header.damagedHp = 300;
+        Push(Event("MonsterNew", "monster", new Monster { name = "cyclops" }, "hp", 15000));
+        Push(Event("MonsterDamage", "damage", 3000, "position", piece.piecePosition, "hp", 12000, "has_heal", false));
+        Run(0.85f);
         Push(Event("TurnOver"));
+        Run(1.9f);
+        Assert.Equal(12000, header.hp);
 
-        Assert.Equal(300, header.hp);
+        Push(Event("MonsterNew", "monster", new Monster { name = "minotaur" }, "hp", 30000), Event("TurnOver"));
+        Assert.Equal(30000, header.hp);
     }
 
     [Fact]

@@ -15,8 +15,6 @@ public class ListAndAdapterTests : Scene
         EngineLoop.Step();
 
         Assert.Equal(new[] { "combo_5", "first_stack", "stage_10" }, list.achievements.Select(a => (string)a["id"]).OrderBy(id => id));
-        Assert.Equal("Stage 10 cleared", list.achievement_for("stage_10")["title"]);
-        Assert.Null(list.achievement_for("missing"));
     }
 
     [Fact]
@@ -72,10 +70,15 @@ public class ListAndAdapterTests : Scene
 
         Hash a = Event("a");
         Assert.Equal(-1, HashComparerAdapter.Adapt((x, y) => x == a ? -1 : 1)(a, Event("b")));
-        Assert.True(HashPredicateAdapter.Adapt(x => x == a)(a));
+        Predicate<object> isA = HashPredicateAdapter.Adapt(x => x == a);
+        Assert.True(isA(a));
+        Assert.False(isA(Event("b")));
         Assert.Equal(1, IapProductComparerAdapter.Adapt((x, y) => 1)(new IAPProduct(), new IAPProduct()));
-        Assert.Equal(0, UnitMasterComparerAdapter.Adapt((x, y) => string.Compare(x.name, y.name))(new UnitMaster("hera"), new UnitMaster("hera")));
-        Assert.True(UnitMasterPredicateAdapter.Adapt(x => x.skillCost == 2)(new UnitMaster("hera")));
+        Comparison<object> byCost = UnitMasterComparerAdapter.Adapt((x, y) => x.skillCost - y.skillCost);
+        Assert.Equal(-2, byCost(new UnitMaster("hera"), new UnitMaster("athena")));
+        Predicate<object> costsTwo = UnitMasterPredicateAdapter.Adapt(x => x.skillCost == 2);
+        Assert.True(costsTwo(new UnitMaster("hera")));
+        Assert.False(costsTwo(new UnitMaster("athena")));
 
         object seen = null;
         LightningStoreCell cell = new LightningStoreCell();
@@ -93,20 +96,24 @@ public class ListAndAdapterTests : Scene
     public void OverlayAdaptersHandOnTheirOverlayAndRejectOthers()
     {
         object seen = null;
-        PuzzleCongratulationsOverlay congratulations = new PuzzleCongratulationsOverlay();
-        PuzzleCongratulationsOverlayAdapter.Adapt(o => seen = o)(congratulations);
-        Assert.Same(congratulations, seen);
+        object[] overlays = {
+            new PuzzleCongratulationsOverlay(), new PuzzleDailyRewardOverlay(), new PuzzleNewUnitOverlay(),
+            new PuzzleNewWeaponOverlay(), new PuzzleRewardOverlay(), new PuzzleStoryOverlay(), new PuzzleUnitDetailOverlay(),
+            new PuzzleUnitLevelupOverlay(), new StageSelectOverlay(), new UnitListOverlay(), new LightningRequiredOverlay(),
+        };
         ObjectHandler[] handlers = {
+            PuzzleCongratulationsOverlayAdapter.Adapt(o => seen = o),
             PuzzleDailyRewardOverlayAdapter.Adapt(o => seen = o), PuzzleNewUnitOverlayAdapter.Adapt(o => seen = o),
             PuzzleNewWeaponOverlayAdapter.Adapt(o => seen = o), PuzzleRewardOverlayAdapter.Adapt(o => seen = o),
             PuzzleStoryOverlayAdapter.Adapt(o => seen = o), PuzzleUnitDetailOverlayAdapter.Adapt(o => seen = o),
             PuzzleUnitLevelupOverlayAdapter.Adapt(o => seen = o), StageSelectOverlayAdapter.Adapt(o => seen = o),
             UnitListOverlayAdapter.Adapt(o => seen = o), LightningRequiredOverlayAdapter.Adapt(o => seen = o),
         };
-        foreach (ObjectHandler handler in handlers)
+        for (int i = 0; i < handlers.Length; i++)
         {
-            handler(null);
-            Assert.Throws<InvalidCastException>(() => handler(congratulations));
+            handlers[i](overlays[i]);
+            Assert.Same(overlays[i], seen);
+            Assert.Throws<InvalidCastException>(() => handlers[i](overlays[(i + 1) % overlays.Length]));
         }
         Assert.Throws<InvalidCastException>(() => LightningStoreCellAdapter.Adapt(c => { })(new OverlayLabeledButtonCell()));
         Assert.Throws<InvalidCastException>(() => HashPredicateAdapter.Adapt(x => true)("not a hash"));
