@@ -647,6 +647,10 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 		else if (item == "helm")
 		{
 			acquire_helm(p, result);
+			if (callback != null)
+			{
+				callback();
+			}
 		}
 		else if (item == "weapon")
 		{
@@ -1122,9 +1126,9 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 		Vector3 start = i < 0 ? new Vector3(-120, -545) : new Vector3(-294 + 24 * i, -545);
 		Vector3 p = (Vector3)@params["position"];
 		p = puzzle_space_to_local_space(p);
-		// Angle from start to target in degrees; +90 because the arrow sprite points up at zero
+		// Angle from start to target in degrees; -90 because the arrow sprite points up at zero
 		// rotation.
-		float rotation = Mathf.Atan2(p.y - start.y, p.x - start.x) / (float)Math.PI * 180 + 90;
+		float rotation = Mathf.Atan2(p.y - start.y, p.x - start.x) / (float)Math.PI * 180 - 90;
 		var arrow = (GameObject)Instantiate(lightning_arrow_prefab);
 		arrow.transform.parent = this.transform;
 		arrow.transform.localPosition = start + new Vector3(0, 60);
