@@ -13,19 +13,19 @@ public interface IAP
     /// The callback passed here is kept by the implementation for acquisitions reported after
     /// startup.
     /// </summary>
-    void Init(CompilerGenerated.LightningShotCallback acquire_function);
+    void Init(CompilerGenerated.StringHandler acquire_function);
 
     void Quit();
 
     /// <summary>
     /// Exactly one of the two handlers is expected to run for each request.
     /// </summary>
-    void LoadProducts(Boo.Lang.List product_identifiers, CompilerGenerated.ProductsLoadedCallback complete_handler, CompilerGenerated.LightningShotCallback error_handler);
+    void LoadProducts(Boo.Lang.List product_identifiers, CompilerGenerated.ProductsLoadedCallback complete_handler, CompilerGenerated.StringHandler error_handler);
 
     /// <summary>
     /// Drops any pending handlers so that a late product response does not call into them.
     /// </summary>
     void ClearLoadProductsCallbacks();
 
-    void Purchase(string product_identifier, CompilerGenerated.PurchaseCompletedCallback complete_handler, CompilerGenerated.LightningShotCallback error_handler);
+    void Purchase(string product_identifier, CompilerGenerated.PurchaseCompletedCallback complete_handler, CompilerGenerated.StringHandler error_handler);
 }

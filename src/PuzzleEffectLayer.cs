@@ -1080,7 +1080,7 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 		int cost = 1;
 		// Sends the chosen shot type to the puzzle before tearing down the menu, and clears
 		// handlers so one shot cannot be sent twice.
-		CompilerGenerated.LightningShotCallback pop = delegate(string type) {
+		CompilerGenerated.StringHandler pop = delegate(string type) {
 			PuzzleEvent.ShotLightning(type);
 			Destroy(cancel);
 			AsButton(delete).clickHandler = null;

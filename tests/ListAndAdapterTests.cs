@@ -64,8 +64,8 @@ public class ListAndAdapterTests : Scene
         LabeledButtonCellAdapter.Adapt(count)(new OverlayLabeledButtonCell());
         OverlayBaseActionAdapter.Adapt(count)(null);
         PuzzleOverlayBaseAdapter.Adapt(count)(null);
-        VoidHandlerAdapter.Adapt(() => { calls++; return Vector3.zero; })();
-        HandlerForwarderAdapter.Adapt(() => { calls++; return null; })();
+        Vector3ProviderAdapter.Adapt(() => { calls++; return Vector3.zero; })();
+        TweenFactoryAdapter.Adapt(() => { calls++; return null; })();
         Assert.Equal(7, calls);
 
         Hash a = Event("a");

@@ -8,7 +8,7 @@ namespace CompilerGenerated
 	public delegate Vector3 Vector3Provider();
 	public delegate bool BoolCheck();
 	public delegate void CloseCallbackSetter(VoidAction f);
-	public delegate void LightningShotCallback(string type);
+	public delegate void StringHandler(string value);
 	public delegate void ObjectHandler(object obj);
 	public delegate UITweener TweenFactory();
 	public delegate int HashComparison(Hash x, Hash y);
@@ -18,7 +18,7 @@ namespace CompilerGenerated
 	public delegate void LightningStoreCellHandler(LightningStoreCell cell);
 	public delegate void OverlayBaseHandler(OverlayBase overlay);
 	public delegate void PuzzleOverlayBaseHandler(PuzzleOverlayBase overlay);
-	public delegate void OverlayProcessor(PuzzleCongratulationsOverlay overlay);
+	public delegate void CongratulationsOverlayConfigurer(PuzzleCongratulationsOverlay overlay);
 	public delegate void DailyRewardOverlayConfigurer(PuzzleDailyRewardOverlay overlay);
 	public delegate void NewUnitOverlayConfigurer(PuzzleNewUnitOverlay overlay);
 	public delegate void NewWeaponOverlayConfigurer(PuzzleNewWeaponOverlay overlay);

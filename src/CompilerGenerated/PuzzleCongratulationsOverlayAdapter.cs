@@ -4,15 +4,15 @@ namespace CompilerGenerated
 	using Boo.Lang.Runtime;
 
 	/// <summary>
-	/// Lets an OverlayProcessor typed for PuzzleCongratulationsOverlay be registered as an
+	/// Lets a configurer typed for PuzzleCongratulationsOverlay be registered as an
 	/// ObjectHandler.
 	/// </summary>
 	[System.Serializable]
 	sealed class PuzzleCongratulationsOverlayAdapter
 	{
-		protected OverlayProcessor Target;
+		protected CongratulationsOverlayConfigurer Target;
 
-		public PuzzleCongratulationsOverlayAdapter(OverlayProcessor from) : base()
+		public PuzzleCongratulationsOverlayAdapter(CongratulationsOverlayConfigurer from) : base()
 		{
 			this.Target = from;
 		}
@@ -24,7 +24,7 @@ namespace CompilerGenerated
 			this.Target((!(arg0 is PuzzleCongratulationsOverlay) ? ((PuzzleCongratulationsOverlay)RuntimeServices.Coerce(arg0, typeof(PuzzleCongratulationsOverlay))) : ((PuzzleCongratulationsOverlay)arg0)));
 		}
 
-		public static ObjectHandler Adapt(OverlayProcessor from)
+		public static ObjectHandler Adapt(CongratulationsOverlayConfigurer from)
 		{
 			return new ObjectHandler(new CompilerGenerated.PuzzleCongratulationsOverlayAdapter(from).Invoke);
 		}

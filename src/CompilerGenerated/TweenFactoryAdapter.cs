@@ -4,11 +4,11 @@ namespace CompilerGenerated
 	/// Lets a TweenFactory be used where a VoidAction is expected.
 	/// </summary>
 	[System.Serializable]
-	sealed class HandlerForwarderAdapter
+	sealed class TweenFactoryAdapter
 	{
 		protected TweenFactory Target;
 
-		public HandlerForwarderAdapter(TweenFactory from) : base()
+		public TweenFactoryAdapter(TweenFactory from) : base()
 		{
 			this.Target = from;
 		}
@@ -21,7 +21,7 @@ namespace CompilerGenerated
 
 		public static VoidAction Adapt(TweenFactory from)
 		{
-			return new VoidAction(new CompilerGenerated.HandlerForwarderAdapter(from).Invoke);
+			return new VoidAction(new CompilerGenerated.TweenFactoryAdapter(from).Invoke);
 		}
 	}
 }

@@ -4,11 +4,11 @@ namespace CompilerGenerated
 	/// Lets a Vector3Provider be used as a VoidAction.
 	/// </summary>
 	[System.Serializable]
-	sealed class VoidHandlerAdapter
+	sealed class Vector3ProviderAdapter
 	{
 		protected Vector3Provider Target;
 
-		public VoidHandlerAdapter(Vector3Provider from) : base()
+		public Vector3ProviderAdapter(Vector3Provider from) : base()
 		{
 			this.Target = from;
 		}
@@ -21,7 +21,7 @@ namespace CompilerGenerated
 
 		public static VoidAction Adapt(Vector3Provider from)
 		{
-			return new VoidAction(new CompilerGenerated.VoidHandlerAdapter(from).Invoke);
+			return new VoidAction(new CompilerGenerated.Vector3ProviderAdapter(from).Invoke);
 		}
 	}
 }
