@@ -1,6 +1,5 @@
 namespace CompilerGenerated
 {
-	using GoogleIAB = GooglePurchase;
 	using System;
 
 	/// <summary>

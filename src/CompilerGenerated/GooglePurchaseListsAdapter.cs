@@ -1,7 +1,5 @@
 namespace CompilerGenerated
 {
-	using GoogleIAB = GooglePurchase;
-	using GoogleSkuInfo = GoogleSkuInfo;
 	using System.Collections.Generic;
 
 	/// <summary>
@@ -18,16 +16,16 @@ namespace CompilerGenerated
 			this.Target = from;
 		}
 
-		public void Invoke(System.Collections.Generic.List<GoogleIAB> arg1, System.Collections.Generic.List<GoogleSkuInfo> arg2)
+		public void Invoke(System.Collections.Generic.List<GooglePurchase> arg1, System.Collections.Generic.List<GoogleSkuInfo> arg2)
 		{
 			// Both lists go through unchanged and in the same order: purchases first, then SKU
 			// details.
 			this.Target(arg1, arg2);
 		}
 
-		public static System.Action<System.Collections.Generic.List<GoogleIAB>, System.Collections.Generic.List<GoogleSkuInfo>> Adapt(PurchaseListsCallback from)
+		public static System.Action<System.Collections.Generic.List<GooglePurchase>, System.Collections.Generic.List<GoogleSkuInfo>> Adapt(PurchaseListsCallback from)
 		{
-			return new System.Action<System.Collections.Generic.List<GoogleIAB>, System.Collections.Generic.List<GoogleSkuInfo>>(new CompilerGenerated.GooglePurchaseListsAdapter(from).Invoke);
+			return new System.Action<System.Collections.Generic.List<GooglePurchase>, System.Collections.Generic.List<GoogleSkuInfo>>(new CompilerGenerated.GooglePurchaseListsAdapter(from).Invoke);
 		}
 	}
 }

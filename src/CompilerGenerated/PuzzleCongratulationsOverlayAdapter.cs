@@ -1,6 +1,5 @@
 namespace CompilerGenerated
 {
-	using PuzzleCongratulationsOverlay = PuzzleCongratulationsOverlay;
 	using Boo.Lang.Runtime;
 
 	/// <summary>

@@ -1,7 +1,6 @@
 namespace CompilerGenerated
 {
 	using Boo.Lang.Runtime;
-	using PuzzleDailyRewardOverlay = PuzzleDailyRewardOverlay;
 
 	/// <summary>
 	/// Lets a configurer typed for PuzzleDailyRewardOverlay be registered as an ObjectHandler.

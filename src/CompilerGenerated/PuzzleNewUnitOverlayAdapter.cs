@@ -1,7 +1,6 @@
 namespace CompilerGenerated
 {
 	using Boo.Lang.Runtime;
-	using PuzzleNewUnitOverlay = PuzzleNewUnitOverlay;
 
 	/// <summary>
 	/// Lets a configurer typed for PuzzleNewUnitOverlay be registered as an ObjectHandler.

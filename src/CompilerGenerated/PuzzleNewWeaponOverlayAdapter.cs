@@ -1,7 +1,6 @@
 namespace CompilerGenerated
 {
 	using Boo.Lang.Runtime;
-	using PuzzleNewWeaponOverlay = PuzzleNewWeaponOverlay;
 
 	/// <summary>
 	/// Lets a configurer typed for PuzzleNewWeaponOverlay be registered as an ObjectHandler.

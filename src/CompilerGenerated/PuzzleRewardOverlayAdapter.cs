@@ -1,7 +1,6 @@
 namespace CompilerGenerated
 {
 	using Boo.Lang.Runtime;
-	using PuzzleRewardOverlay = PuzzleRewardOverlay;
 
 	/// <summary>
 	/// Lets a configurer typed for PuzzleRewardOverlay be registered as an ObjectHandler.

@@ -1,7 +1,6 @@
 namespace CompilerGenerated
 {
 	using Boo.Lang.Runtime;
-	using PuzzleStoryOverlay = PuzzleStoryOverlay;
 
 	/// <summary>
 	/// Lets a configurer typed for PuzzleStoryOverlay be registered as an ObjectHandler.

@@ -1,7 +1,6 @@
 namespace CompilerGenerated
 {
 	using Boo.Lang.Runtime;
-	using PuzzleUnitDetailOverlay = PuzzleUnitDetailOverlay;
 
 	/// <summary>
 	/// Lets a configurer typed for PuzzleUnitDetailOverlay be registered as an untyped

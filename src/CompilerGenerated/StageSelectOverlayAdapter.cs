@@ -1,7 +1,6 @@
 namespace CompilerGenerated
 {
 	using Boo.Lang.Runtime;
-	using StageSelectOverlay = StageSelectOverlay;
 
 	/// <summary>
 	/// Lets a configurer typed for StageSelectOverlay be registered as an ObjectHandler.

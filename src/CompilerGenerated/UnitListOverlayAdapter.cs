@@ -1,7 +1,6 @@
 namespace CompilerGenerated
 {
 	using Boo.Lang.Runtime;
-	using UnitListOverlay = UnitListOverlay;
 
 	/// <summary>
 	/// Lets a configurer typed for UnitListOverlay be registered as an ObjectHandler.
