@@ -28,7 +28,7 @@ public partial class AchievementListOverlay : OverlayBase
             {
                 // Hashtable key order is unspecified, so achievements come out in no fixed order.
                 // Reset takes a fresh snapshot of the live key collection.
-                keys = ((System.Collections.IEnumerable)((Hashtable)GameEnv.masterAchievement).Keys).GetEnumerator();
+                keys = GameEnv.masterAchievement.Keys.GetEnumerator();
             }
 
             public virtual object CurrentAchievement

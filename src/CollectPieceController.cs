@@ -27,7 +27,7 @@ public partial class CollectPieceController : PieceController
             public virtual void Reset()
             {
                 // Enumerates the selection's current piece collection afresh on every Reset.
-                pieces = ((System.Collections.IEnumerable)selection.Pieces).GetEnumerator();
+                pieces = selection.Pieces.GetEnumerator();
             }
 
             public virtual object CurrentZipCount
@@ -125,7 +125,7 @@ public partial class CollectPieceController : PieceController
             public virtual bool MoveNext()
             {
                 // Modifying Player.units during the walk may make the list enumerator throw.
-                while (((System.Collections.IEnumerator)units).MoveNext())
+                while (units.MoveNext())
                 {
                     Unit unit = units.Current;
                     if (unit != null)
@@ -146,7 +146,7 @@ public partial class CollectPieceController : PieceController
 
             public virtual void Dispose()
             {
-                ((System.IDisposable)units).Dispose();
+                units.Dispose();
             }
         }
     }

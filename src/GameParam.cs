@@ -26,7 +26,7 @@ public partial class GameParam
             public virtual void Reset()
             {
                 // Re-reads filter.Units on every Reset, so a replaced list is picked up.
-                units = ((System.Collections.IEnumerable)filter.Units).GetEnumerator();
+                units = filter.Units.GetEnumerator();
             }
 
             public virtual object CurrentUnit

@@ -25,7 +25,7 @@ public partial class UnitListOverlay : OverlayBase
             {
                 // Enumerates the keys of GameEnv.masterUnits in Hashtable order, which is
                 // unspecified.
-                keys = ((System.Collections.IEnumerable)((Hashtable)GameEnv.masterUnits).Keys).GetEnumerator();
+                keys = GameEnv.masterUnits.Keys.GetEnumerator();
             }
 
             public virtual object CurrentItem
