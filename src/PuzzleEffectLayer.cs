@@ -1,4 +1,3 @@
-#pragma warning disable 109
 using FiveRocksUnity;
 using System;
 using System.Text;
@@ -6,7 +5,6 @@ using UnityEngine;
 using Boo.Lang;
 using Boo.Lang.Runtime;
 
-#pragma warning disable 219
 [Serializable]
 public class PuzzleEffectLayer : MenuMonoBehaviour
 {
@@ -285,7 +283,7 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 		{
 			// color_index is one-based; zero or out-of-range values fall back to a fixed point
 			// above the centre instead of an exp meter.
-			int i = (int)RuntimeServices.UnboxInt32(@params["color_index"]) - 1;
+			int i = RuntimeServices.UnboxInt32(@params["color_index"]) - 1;
 			if (0 <= i && i < unit_layer.numCells)
 			{
 				fun = delegate() {
@@ -328,9 +326,9 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 			// Splits the score gain across attack points, minus the base point; e.g. gain 600 with
 			// Player.atk 3 gives atk 2 and diff 400.
 			float diff = (score - old_score) / (atk + 1) * atk;
-			object origin = @params["position"];
+			Vector3 origin = (Vector3)@params["position"];
 			CompilerGenerated.Vector3Provider new_origin = delegate() {
-				return puzzle_space_to_local_space((Vector3)origin);
+				return puzzle_space_to_local_space(origin);
 			};
 			for (int i = 0; i < Player.units.Length; i++)
 			{
@@ -349,7 +347,7 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 					{
 						// Same three-leading-digits cutoff as make_stacked_piece_particles, so
 						// large damage numbers do not flood the screen.
-						if ((a >= total_log - 3))
+						if (a >= total_log - 3)
 						{
 							for (int j = 0; j < (int)(total % 10); j++)
 							{
@@ -358,7 +356,7 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 								g.GetComponent<SwordParticle>().Initialize(c, unit_position_of(i) + new Vector3(0, 70), new_origin, scale);
 							}
 						}
-						total = (long)(total / 10);
+						total = total / 10;
 						scale += 0.25f;
 						c++;
 						a++;
@@ -375,8 +373,7 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 		long exp = RuntimeServices.UnboxInt64(@params["exp"]);
 		// Slime scale grows with the amount, e.g. 2500 exp gives 0.5; make_piece_slime clamps it
 		// to 0..1 so durations stay in 0.6..1.0 s.
-		double duration = exp / 50.0 / 100.0;
-		piece_slime_scale = (float)(duration);
+		piece_slime_scale = (float)(exp / 50.0 / 100.0);
 		display_score(exp, I18NModule._("exp"), (Vector3)@params["position"], 0);
 		SoundEffector.Play("unit_exp_add");
 	}
@@ -385,8 +382,7 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 	{
 		long damage = RuntimeServices.UnboxInt64(@params["damage"]);
 		// Same scale rule as exp_added but over 10000, so 5000 damage gives 0.5.
-		double duration = damage / 100.0 / 100.0;
-		piece_slime_scale = (float)(duration);
+		piece_slime_scale = (float)(damage / 100.0 / 100.0);
 		display_score(damage, I18NModule._("damage"), (Vector3)@params["position"], 0);
 		if (header != null)
 		{
@@ -632,8 +628,8 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 		Hash result = @params["result"] as Hash;
 		if (result != null)
 		{
-			object p = @params["position"];
-			acquire_item((Vector3)p, true, result, null);
+			Vector3 p = (Vector3)@params["position"];
+			acquire_item(p, true, result, null);
 		}
 	}
 	
@@ -1002,14 +998,11 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 		CompilerGenerated.Vector3Provider new_origin = delegate() {
 			return puzzle_space_to_local_space(origin);
 		};
-		int i = 0;
-		int j = pieces.Count;
-		while (i < j)
+		for (int i = 0; i < pieces.Count; i++)
 		{
 			var g = (GameObject)GameObject.Instantiate(love_particle_prefab);
 			g.transform.parent = this.transform;
 			g.GetComponent<LoveParticle>().Initialize(i, to + new Vector3(0, 70), new_origin, 0.45f);
-			i++;
 		}
 		if (unit_layer != null && index >= 0)
 		{
@@ -1122,7 +1115,7 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 	{
 		// Lightning is one-based; with none left the arrow starts from a fixed point, otherwise
 		// from the slot, 24 units apart from x -294.
-		int i = checked((int)(RuntimeServices.UnboxInt32(@params["lightning"]) - 1));
+		int i = checked(RuntimeServices.UnboxInt32(@params["lightning"]) - 1);
 		Vector3 start = i < 0 ? new Vector3(-120, -545) : new Vector3(-294 + 24 * i, -545);
 		Vector3 p = (Vector3)@params["position"];
 		p = puzzle_space_to_local_space(p);
@@ -1318,9 +1311,9 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 		c.Lightning(RuntimeServices.UnboxInt32(@params["lightning"]));
 		c.delay = num_achievement_banners * 0.1f;
 		c.callback = delegate() {
-			num_achievement_banners = num_achievement_banners - 1;
+			num_achievement_banners--;
 		};
-		num_achievement_banners = num_achievement_banners + 1;
+		num_achievement_banners++;
 		if (Social.localUser.authenticated)
 		{
 			string id = (string)RuntimeServices.Coerce(@params["id"], typeof(string));
@@ -1540,21 +1533,21 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 	
 	public void make_broken_smoke(Hash @params)
 	{
-		object origin = @params["position"];
-		origin = puzzle_space_to_local_space((Vector3)origin);
+		Vector3 origin = (Vector3)@params["position"];
+		origin = puzzle_space_to_local_space(origin);
 		var g = (GameObject)GameObject.Instantiate(broken_smoke_prefab);
 		g.transform.parent = this.transform;
-		g.transform.localPosition = (Vector3)origin;
+		g.transform.localPosition = origin;
 		g.transform.localScale = Vector3.one;
 	}
 	
 	public void make_explosion(Hash @params)
 	{
-		object origin = @params["position"];
-		origin = puzzle_space_to_local_space((Vector3)origin);
+		Vector3 origin = (Vector3)@params["position"];
+		origin = puzzle_space_to_local_space(origin);
 		var g = (GameObject)GameObject.Instantiate(explosion_prefab);
 		g.transform.parent = this.transform;
-		g.transform.localPosition = (Vector3)origin;
+		g.transform.localPosition = origin;
 		g.transform.localScale = Vector3.one;
 	}
 	
@@ -1569,8 +1562,8 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 		// zip; at least one particle is always shown, e.g. gain 600, atk 3, zip_count 2 of 4 gives
 		// 100.
 		long total = (long)Mathf.Max(1, Mathf.Round((score - old_score) / atk * (zip_count / max)));
-		object origin = @params["position"];
-		origin = puzzle_space_to_local_space((Vector3)origin);
+		Vector3 origin = (Vector3)@params["position"];
+		origin = puzzle_space_to_local_space(origin);
 		Piece origin_piece = @params["origin"] as Piece;
 		CompilerGenerated.Vector3Provider new_origin = delegate() {
 			return puzzle_space_to_local_space(origin_piece.targetPosition);
@@ -1586,16 +1579,16 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 		// shows 5 small, 0 medium and 3 large particles.
 		while (total > 0)
 		{
-			if ((a >= total_log - 3))
+			if (a >= total_log - 3)
 			{
 				for (int j = 0; j < (int)(total % 10); j++)
 				{
 					var g = (GameObject)GameObject.Instantiate(piece_particle_prefab);
 					g.transform.parent = this.transform;
-					g.GetComponent<PieceParticle>().Initialize(c, (Vector3)origin, new_origin, scale, (string)RuntimeServices.Coerce(texture, typeof(string)));
+					g.GetComponent<PieceParticle>().Initialize(c, origin, new_origin, scale, (string)RuntimeServices.Coerce(texture, typeof(string)));
 				}
 			}
-			total = (long)(total / 10);
+			total = total / 10;
 			scale += 0.25f;
 			c++;
 			a++;
@@ -1625,16 +1618,16 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 	public void make_stacked_piece_slime(Hash @params)
 	{
 		Piece piece = @params["origin"] as Piece;
-		var target = new CompilerGenerated.Vector3Provider(delegate() {
+		CompilerGenerated.Vector3Provider target = delegate() {
 			return puzzle_space_to_local_space(piece.piecePosition);
-		});
+		};
 		make_piece_slime(@params, target, true);
 	}
 	
 	public void make_piece_slime(Hash @params, CompilerGenerated.Vector3Provider d, bool fast)
 	{
-		object position = @params["position"];
-		position = puzzle_space_to_local_space((Vector3)position);
+		Vector3 position = (Vector3)@params["position"];
+		position = puzzle_space_to_local_space(position);
 		Piece origin = @params["origin"] as Piece;
 		Vector3 root = to_score_effect_position(origin.piecePosition, 0) + new Vector3(0, 20);
 		Color c = BrokenPiece.randomColorOf(RuntimeServices.UnboxInt32(@params["color_index"]));
@@ -1643,13 +1636,13 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 		var g = (GameObject)GameObject.Instantiate(piece_slime_prefab);
 		g.transform.parent = this.transform;
 		g.GetComponent<UIWidget>().color = c;
-		g.GetComponent<PieceSlime>().Initialize((Vector3)position, root, (float)(duration), d, fast);
+		g.GetComponent<PieceSlime>().Initialize(position, root, (float)duration, d, fast);
 	}
 	
 	public void make_lightning_broken_piece(Hash @params)
 	{
-		object origin = @params["position"];
-		origin = puzzle_space_to_local_space((Vector3)origin);
+		Vector3 origin = (Vector3)@params["position"];
+		origin = puzzle_space_to_local_space(origin);
 		int color_index = RuntimeServices.UnboxInt32(@params["color_index"]);
 		// A lightning hit always breaks into 12 fragments at 0.5 to 0.8 of their scale; a negative
 		// color_index throws in the checked cast.
@@ -1657,7 +1650,7 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 		{
 			var g = (GameObject)GameObject.Instantiate(broken_piece_prefab);
 			g.transform.parent = this.transform;
-			g.GetComponent<BrokenPiece>().Initialize((Vector3)origin, checked((uint)color_index));
+			g.GetComponent<BrokenPiece>().Initialize(origin, checked((uint)color_index));
 			g.transform.localScale = g.transform.localScale * UnityEngine.Random.Range(0.5f, 0.8f);
 		}
 	}
@@ -1765,4 +1758,3 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 		return new Vector3(x, y);
 	}
 }
-#pragma warning restore 109
