@@ -732,7 +732,7 @@ public class PuzzleEffectLayer : MenuMonoBehaviour
 		EaseOutBack(TweenS(this_cancel, 0.25f, 1));
 		// Shared teardown for every button: clears all handlers first so a second tap during the
 		// close tweens does nothing, then runs f after the last button finishes shrinking.
-		CompilerGenerated.CloseCallbackSetter close = delegate(CompilerGenerated.VoidAction f) {
+		CompilerGenerated.VoidActionHandler close = delegate(CompilerGenerated.VoidAction f) {
 			Destroy(cancel);
 			if (confirm) AsButton(confirm).clickHandler = null;
 			AsButton(detail).clickHandler = null;

@@ -7,7 +7,7 @@ namespace CompilerGenerated
 	public delegate void VoidAction();
 	public delegate Vector3 Vector3Provider();
 	public delegate bool BoolCheck();
-	public delegate void CloseCallbackSetter(VoidAction f);
+	public delegate void VoidActionHandler(VoidAction f);
 	public delegate void StringHandler(string value);
 	public delegate void ObjectHandler(object obj);
 	public delegate UITweener TweenFactory();
